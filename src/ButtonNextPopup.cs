@@ -1,0 +1,15 @@
+using UnityEngine;
+using GalaxyDefenseII;
+
+public class ButtonNextPopup : MonoBehaviour
+{
+    private void OnClick()
+    {
+        if (StaticVariables.Instance.GameSound)
+        {
+            audio.Play();
+        }
+        Time.timeScale = 1;
+        GameObject.Find("door").GetComponent<DoorControl>().CloseTheDoor("mission");
+    }
+}
