@@ -37,8 +37,7 @@ namespace GalaxyDefenseII
 			}
 			base.transform.Translate(Vector3.down * Time.deltaTime * m_Speed);
 			m_Distance += Time.deltaTime * m_Speed;
-			// Range is looked up by m_Type directly, while BuyCannon passes typeOfCannon - 1.
-			if (m_Distance >= Cannon.Instance.GetRange(m_Type))
+			if (m_Distance >= Cannon.Instance.GetRange(m_Type - 1))
 			{
 				UnityEngine.Object.Destroy(base.gameObject);
 			}

@@ -21,7 +21,7 @@ namespace GalaxyDefenseII
             {
                 audio.Play();
             }
-            GameObject.FindGameObjectWithTag("buttonok").GetComponent<PurchaseOK>().Add();
+            GameObject.FindGameObjectWithTag("buttonok").GetComponent<ConvertCoin>().Add();
         }
     }
 }

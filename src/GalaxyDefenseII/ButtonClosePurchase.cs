@@ -41,7 +41,7 @@ namespace GalaxyDefenseII
                 StaticVariables.Instance.GamePause = false;
                 Time.timeScale = 1;
             }
-            else if ("gameplay" == levelName)
+            else if ("gamePlay" == levelName)
             {
                 StaticVariables.Instance.GamePause = false;
             }

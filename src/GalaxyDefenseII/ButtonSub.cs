@@ -21,7 +21,7 @@ namespace GalaxyDefenseII
             {
                 audio.Play();
             }
-            GameObject.FindGameObjectWithTag("buttonok").GetComponent<PurchaseOK>().Subtract();
+            GameObject.FindGameObjectWithTag("buttonok").GetComponent<ConvertCoin>().Subtract();
         }
     }
 }
