@@ -168,12 +168,14 @@ namespace UnityEngine
         internal static void Step()
         {
             List<CircleCollider2D> all = Colliders(~0);
+            Vector3[] at = all.Select(c => c.transform.position).ToArray();
             HashSet<(CircleCollider2D, CircleCollider2D)> now = new HashSet<(CircleCollider2D, CircleCollider2D)>();
             for (int i = 0; i < all.Count; i++)
             {
                 for (int j = i + 1; j < all.Count; j++)
                 {
-                    if (Overlap(all[i].transform.position, all[i].radius, all[j]))
+                    float x = at[i].x - at[j].x, y = at[i].y - at[j].y, r = all[i].radius + all[j].radius;
+                    if (x * x + y * y <= r * r)
                     {
                         now.Add((all[i], all[j]));
                     }
