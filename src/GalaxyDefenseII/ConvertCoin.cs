@@ -30,7 +30,7 @@ namespace GalaxyDefenseII
         // Update is called once per frame
         void Update()
         {
-            gem = (int)(StaticVariables.Instance.TotalGem * slider.value);
+            gem = Mathf.RoundToInt(StaticVariables.Instance.TotalGem * slider.value);
             coin = gem * 30;
             labGem.text = gem.ToString();
             labCoin.text = coin.ToString();

@@ -199,6 +199,7 @@ namespace UnityEngine
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Min(int a, int b) { return Math.Min(a, b); }
+        public static int RoundToInt(float f) { return (int)Math.Round(f); }
         public static float Clamp(float value, float min, float max) { return Math.Max(min, Math.Min(max, value)); }
         public static float Clamp01(float value) { return Clamp(value, 0, 1); }
 
