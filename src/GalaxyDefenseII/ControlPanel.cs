@@ -3,7 +3,7 @@ using UnityEngine;
 namespace GalaxyDefenseII {
 	public class ControlPanel : MonoBehaviour {
 		private Vector3 startPoint = new Vector3 (0, 4.8f, 0);
-		private Vector3 endPoint = new Vector3 (0, 4.8f, 0);
+		private Vector3 endPoint = new Vector3 (0, 6.5f, 0);
 		private float startTime;
 		private float duration = 0.3f;
 		private bool isShow;
