@@ -119,7 +119,7 @@ public static class Assets
         Black black = Make("black").AddComponent<Black>();
         for (int i = 0; i < 3; i++)
         {
-            black.black[i] = Make("black" + i, null, "Untagged", 16.9f / 3 * i);
+            black.black[i] = Make("black" + i, null, "Untagged", 16.9f * i);
         }
         Make("light").AddComponent<LightRotate>();
         Make("planet").AddComponent<Rotate>();
