@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +17,24 @@ namespace GalaxyDefenseII.Tests
             Load("mission");
             new GameObject("first").AddComponent<global::LoadExtendFile>();
             Assert.Equal("menu", Application.loadedLevelName);
+        }
+
+        [Fact]
+        public void PlayPicksTheMissionBuildsAndPlaysItToTheEnd()
+        {
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                Program.Main(new[] { "5", "1", "5" });
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Contains("level menu\nlevel mission\nlevel gamePlay\nwave 1/6: lives 20, coins 40", output.ToString().Replace("\r", ""));
+            Assert.Matches("(won|lost) mission 5", output.ToString());
         }
     }
 }
