@@ -7,17 +7,18 @@ using UnityEngine;
 
 public static class Assets
 {
-    /// <summary>The x of the four paths of each mission, down from the top to the base.</summary>
+    /// <summary>The x of the four paths of each mission, down from the top; they meet and go on
+    /// to the base together.</summary>
     static readonly float[] pathX = { -3.6f, -1.2f, 1.2f, 3.6f };
 
     /// <summary>Free spots by the paths, where cannons may stand.</summary>
     public static readonly Vector3[] Spots =
     {
-        new Vector3(-2.4f, 1.5f), new Vector3(0, 2.6f), new Vector3(-2.4f, 3.6f),
-        new Vector3(-4.6f, 2.4f), new Vector3(-4.6f, -0.2f), new Vector3(0, 4.2f)
+        new Vector3(-2.4f, -0.5f), new Vector3(0, -0.5f), new Vector3(-2.4f, -1.5f),
+        new Vector3(0, -1.5f), new Vector3(-2.4f, 3), new Vector3(0, 3)
     };
 
-    public static readonly Vector3 Base = new Vector3(0, -4.6f);
+    public static readonly Vector3 Base = new Vector3(-1.2f, -3.4f);
 
     public static void Load()
     {
@@ -208,7 +209,7 @@ public static class Assets
         int unavailable = LayerMask.NameToLayer("unavailable");
         for (int k = 0; k < 4; k++)
         {
-            Vector3[] nodes = { new Vector3(pathX[k], 5.6f), new Vector3(pathX[k], 0.5f), new Vector3(0, -1.5f), Base };
+            Vector3[] nodes = { new Vector3(pathX[k], 5.6f), new Vector3(pathX[k], 2), new Vector3(-1.2f, 0.4f), Base };
             for (int mission = 1; mission <= 21; mission++)
             {
                 iTweenPath path = Make("path").AddComponent<iTweenPath>();
