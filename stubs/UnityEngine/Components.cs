@@ -125,7 +125,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public bool GetBool(string name) { return parameters.ContainsKey(name) && (bool)parameters[name]; }
-        public int GetInteger(string name) { return parameters.ContainsKey(name) ? (int)parameters[name] : 0; }
     }
 
     /// <summary>A 3D collider: NGUI's buttons take their clicks through one.</summary>
