@@ -19,16 +19,6 @@ namespace GalaxyDefenseII.Tests
             return Camera.main.GetComponent<GamePlay>();
         }
 
-        /// <summary>Spawned as GamePlay does, and 0.2 s on its path.</summary>
-        protected static MonsterController Monster(int type)
-        {
-            GameObject monster = Spawn("monsters/monster" + type, Vector3.zero);
-            monster.GetComponent<MonsterController>().SetType(type);
-            State.Monsters.Add(monster);
-            Engine.Run(0.2f);
-            return monster.GetComponent<MonsterController>();
-        }
-
         protected static void Hit(Component monster, string bullet)
         {
             Spawn("bullets/" + bullet, monster.transform.position);

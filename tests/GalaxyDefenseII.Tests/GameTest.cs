@@ -54,6 +54,16 @@ namespace GalaxyDefenseII.Tests
             Touch(world, false);
         }
 
+        /// <summary>A monster spawned as GamePlay does, and 0.2 s on its path.</summary>
+        protected static MonsterController Monster(int type)
+        {
+            GameObject monster = Spawn("monsters/monster" + type, Vector3.zero);
+            monster.GetComponent<MonsterController>().SetType(type);
+            State.Monsters.Add(monster);
+            Engine.Run(0.2f);
+            return monster.GetComponent<MonsterController>();
+        }
+
         protected static GameObject Spawn(string prefab, Vector3 position)
         {
             return (GameObject)Object.Instantiate(Resources.Load(prefab), position, Quaternion.identity);

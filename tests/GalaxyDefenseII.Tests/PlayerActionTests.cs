@@ -41,16 +41,6 @@ namespace GalaxyDefenseII.Tests
             Touch(spot - Lift, false);
         }
 
-        /// <summary>A monster sent on its path, as GamePlay sends one.</summary>
-        protected static GameObject Monster(int type)
-        {
-            GameObject monster = Spawn("monsters/monster" + type, Vector3.zero);
-            monster.GetComponent<MonsterController>().SetType(type);
-            State.Monsters.Add(monster);
-            Engine.Run(0.2f);
-            return monster;
-        }
-
         protected static int Hp(GameObject monster)
         {
             return monster.GetComponent<MonsterController>().GetCurrentHp();
@@ -184,7 +174,7 @@ namespace GalaxyDefenseII.Tests
         public void CannonTurnsOpensAndHurtsFirstMonsterInRange(int type)
         {
             State.Monsters.Add(Spawn("monsters/monster10", new Vector3(4, -3)));
-            GameObject monster = Monster(10);
+            GameObject monster = Monster(10).gameObject;
             CannonController cannon = Near(monster, type);
             State.Monsters.Add(Spawn("monsters/monster10", cannon.transform.position + new Vector3(0.8f, 0)));
             int hp = Hp(monster);
@@ -212,7 +202,7 @@ namespace GalaxyDefenseII.Tests
         [Fact]
         public void FreezeCannonStopsMonsterWithoutHurting()
         {
-            GameObject monster = Monster(10);
+            GameObject monster = Monster(10).gameObject;
             MonsterController frozen = monster.GetComponent<MonsterController>();
             Near(monster, 3);
             int hp = Hp(monster);
@@ -240,7 +230,7 @@ namespace GalaxyDefenseII.Tests
         [Fact]
         public void CannonClosesWhenMonsterLeavesRange()
         {
-            GameObject monster = Monster(10);
+            GameObject monster = Monster(10).gameObject;
             CannonController cannon = Near(monster, 2, 0);
             Engine.Run(1f);
             Assert.Equal(0.8, Flame(cannon), 3);
@@ -335,7 +325,7 @@ namespace GalaxyDefenseII.Tests
         public void DroppedBombHitsMonstersInsideAndReloads()
         {
             GameObject far = Spawn("monsters/monster10", new Vector3(0, -3));
-            GameObject monster = Monster(10);
+            GameObject monster = Monster(10).gameObject;
             int hp = Hp(monster);
             Vector3 rest = Camera.main.transform.position;
             Vector3 at = monster.transform.position - new Vector3(0, 0.5f);
