@@ -9,6 +9,7 @@ public class ButtonPrevMission : MonoBehaviour
 	void Start () 
 	{
 		mission = GameObject.Find("mission");
+		StaticVariables.Instance.CurrentMission = 1;
 	}
 	
 	// Update is called once per frame

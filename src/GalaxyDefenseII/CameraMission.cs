@@ -20,6 +20,7 @@ namespace GalaxyDefenseII
 		void Start () 
 		{
 			StaticVariables.Instance.GameOver = false;
+			StaticVariables.Instance.GamePause = false;
 			// Horizontal bounds shrink as screen width ratio grows; the camera starts at the left
 			// bound.
 			minWidth = (2.88f*StaticVariables.Instance.RatioWidth - 3.8f);

@@ -283,6 +283,7 @@ namespace GalaxyDefenseII.Tests
         [Fact]
         public void CameraDragsWithinTheMap()
         {
+            State.GamePause = true;
             Load("mission");
             Transform view = Camera.main.transform;
             Assert.Equal(-0.92, view.position.x, 1e-3);
@@ -299,6 +300,7 @@ namespace GalaxyDefenseII.Tests
         [Fact]
         public void PrevShiftsListUntilTheLastMission()
         {
+            State.CurrentMission = 4;
             Load("mission");
             for (int i = 0; i < 22; i++)
             {
