@@ -238,8 +238,7 @@ public static class Assets
     }
 
     /// <summary>A built cannon of that type and level; at level 1, the one the shop sells,
-    /// dragged by BuyCannon. Built level-1 cannons are not on layer "cannon": BuyCannon's spot
-    /// test would find the dragged cannon itself there.</summary>
+    /// dragged by BuyCannon.</summary>
     static GameObject CannonPrefab(int type, int level)
     {
         GameObject cannon = Make("cannon" + type + level);

@@ -114,6 +114,7 @@ namespace GalaxyDefenseII
 					Camera.main.GetComponent<CameraController>().StartShake();
 				}
 				isDone = true;
+				base.gameObject.layer = LayerMask.NameToLayer("cannon");
 				if (StaticVariables.Instance.GameSound)
 				{
 					UnityEngine.Object.Instantiate(Resources.Load("sounds/buildCannon"));

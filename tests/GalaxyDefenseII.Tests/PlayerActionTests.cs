@@ -128,19 +128,20 @@ namespace GalaxyDefenseII.Tests
         [Fact]
         public void CannonDroppedOnTakenOrPathSpotIsGoneUncharged()
         {
-            Spawn("cannons/cannon12", Assets.Spots[0]);
-            GameObject cannon = Drag(1, Assets.Spots[0]);
+            Drag(1, Assets.Spots[0]);
+            Drop(Assets.Spots[0]);
+            GameObject cannon = Drag(2, Assets.Spots[0]);
             Assert.Equal("reject", CycleSprite);
             Drop(Assets.Spots[0]);
             Engine.Frame();
             Assert.False(cannon);
 
             Vector3 path = new Vector3(-3.6f, 3f);
-            cannon = Drag(1, path);
+            cannon = Drag(2, path);
             Drop(path);
             Engine.Frame();
             Assert.False(cannon);
-            Assert.Equal(100, (int)State.TotalMoney);
+            Assert.Equal(90, (int)State.TotalMoney);
         }
 
         [Fact]
