@@ -32,7 +32,7 @@ namespace GalaxyDefenseII
 
         private void OnPress(bool isPressed)
         {
-            if (!isPressed || countTime < delayTime)
+            if (!isPressed || countTime < delayTime || StaticVariables.Instance.GamePause)
             {
                 return;
             }

@@ -351,13 +351,16 @@ namespace GalaxyDefenseII.Tests
             Assert.Equal(90, (int)State.TotalMoney);
         }
 
-        [Fact]
-        public void BombDoesNothingWithoutCoins()
+        [Theory]
+        [InlineData(9, false)]
+        [InlineData(100, true)]
+        public void BombDoesNothingWithoutCoinsOrWhilePaused(int coins, bool pause)
         {
-            State.TotalMoney = 9;
+            State.TotalMoney = coins;
+            State.GamePause = pause;
             Hold("bom", Vector3.zero);
             Drop(Vector3.zero);
-            Assert.Equal(9, (int)State.TotalMoney);
+            Assert.Equal(coins, (int)State.TotalMoney);
             Assert.Equal(-10, Get("cyclebom").position.x, 3);
         }
     }
