@@ -25,7 +25,7 @@ namespace GalaxyDefenseII
 			if (isShake) {
 				float x = Random.Range(-0.05f, 0.05f);
 				float y = Random.Range(-0.05f, 0.05f);
-				Vector3 random = new Vector3(x, y, -10);
+				Vector3 random = new Vector3(x, y, 0);
 				transform.position = currentPosition + random;
 				
 				// Skips dragging and clamping so the jitter stays centred on the saved position.

@@ -396,6 +396,7 @@ namespace GalaxyDefenseII.Tests
             (ex ? (System.Action)shaker.StartShakeEx : shaker.StartShake)();
             Engine.Run(seconds - 0.1f);
             Assert.Equal(rest.x, shaker.transform.position.x, 0.05);
+            Assert.Equal(rest.z, shaker.transform.position.z);
             Assert.NotEqual(rest.x, shaker.transform.position.x);
             Engine.Run(0.2f);
             AssertAt(rest, shaker.transform);
