@@ -29,14 +29,17 @@ public static class Program
 
         Click("shop");
         Play(0.5f);
-        for (int i = 0; i < cannons.Length; i++)
-        {
-            PlaceCannon(cannons[i], Assets.Spots[i % Assets.Spots.Length]);
-        }
 
         int wave = 0;
+        int placed = 0;
         for (int frame = 0; frame < 30 * 60 * 20 && !StaticVariables.Instance.GameOver; frame++)
         {
+            // Each cannon, in the order given, is placed once the coins cover its price.
+            if (placed < cannons.Length && StaticVariables.Instance.TotalMoney >= Cannon.Instance.GetPrice(cannons[placed] - 1))
+            {
+                PlaceCannon(cannons[placed], Assets.Spots[placed % Assets.Spots.Length]);
+                placed++;
+            }
             Play(0);
             if (wave != StaticVariables.Instance.CurrentWave)
             {

@@ -19,22 +19,24 @@ namespace GalaxyDefenseII.Tests
             Assert.Equal("menu", Application.loadedLevelName);
         }
 
-        [Fact]
-        public void PlayPicksTheMissionBuildsAndPlaysItToTheEnd()
+        [Theory]
+        [InlineData("5 1 5", "wave 1/6: lives 20, coins 40", "(won|lost) mission 5")]
+        [InlineData("1 5 5 5 5 5 5", "wave 1/5: lives 20, coins 0", "won mission 1: [1-3] stars")]
+        public void PlayPicksTheMissionBuildsAndPlaysItToTheEnd(string args, string firstWave, string end)
         {
             TextWriter console = Console.Out;
             StringWriter output = new StringWriter();
             Console.SetOut(output);
             try
             {
-                Program.Main(new[] { "5", "1", "5" });
+                Program.Main(args.Split(' '));
             }
             finally
             {
                 Console.SetOut(console);
             }
-            Assert.Contains("level menu\nlevel mission\nlevel gamePlay\nwave 1/6: lives 20, coins 40", output.ToString().Replace("\r", ""));
-            Assert.Matches("(won|lost) mission 5", output.ToString());
+            Assert.Contains("level menu\nlevel mission\nlevel gamePlay\n" + firstWave, output.ToString().Replace("\r", ""));
+            Assert.Matches(end, output.ToString());
         }
     }
 }
