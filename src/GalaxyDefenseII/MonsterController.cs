@@ -289,14 +289,17 @@ namespace GalaxyDefenseII
         {
             // Tags "bulletTL" mean cannon type T at level L. Each bullet is destroyed on contact
             // so it hits only one unit. "cyclebom" is not destroyed and can hit several. Reaching
-            // the base costs a life and pays nothing.
+            // the base costs a life and pays nothing, unless the unit was already killed.
             string tag = col.gameObject.tag;
 
             switch (tag)
             {
                 case "base":
-                    StaticVariables.Instance.CountLives--;
-                    StaticVariables.Instance.RemoveMonster(gameObject);
+                    if (!isDead)
+                    {
+                        StaticVariables.Instance.CountLives--;
+                        StaticVariables.Instance.RemoveMonster(gameObject);
+                    }
                     Destroy(gameObject);
                     break;
                 case "cyclebom":

@@ -187,13 +187,25 @@ namespace GalaxyDefenseII.Tests
             AssertAt(start + new Vector3(0, -0.9f), monster.transform.position);
         }
 
-        [Fact]
-        public void MonsterAtTheBaseCostsALifeAndIsGone()
+        [Theory]
+        [InlineData(false, 19)]
+        [InlineData(true, 20)]
+        public void MonsterAtTheBaseCostsALifeUnlessKilledAndIsGone(bool killed, int lives)
         {
             Play(1);
             MonsterController monster = Monster(1);
-            Engine.Run(13);
-            Assert.Equal(19, (int)State.CountLives);
+            Vector3 goal = GameObject.FindGameObjectWithTag("base").transform.position;
+            for (int i = 0; i < 600 && Vector3.Distance(monster.transform.position, goal) > 1f; i++)
+            {
+                Engine.Frame();
+            }
+            if (killed)
+            {
+                // It still touches the base during its 0.4 s death.
+                Hit(monster, "bullet55");
+            }
+            Engine.Run(1);
+            Assert.Equal(lives, (int)State.CountLives);
             Assert.Empty(State.Monsters);
             Assert.True(monster == null);
         }
