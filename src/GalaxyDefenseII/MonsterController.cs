@@ -138,8 +138,12 @@ namespace GalaxyDefenseII
 
             if(!isRunning)
             {
-                iTween.Resume(gameObject);
-                m_Animator.enabled = true;
+                // A unit still frozen is left for Freeze to resume.
+                if (!m_IsFreeze)
+                {
+                    iTween.Resume(gameObject);
+                    m_Animator.enabled = true;
+                }
                 isRunning = true;
             }
 
@@ -466,7 +470,8 @@ namespace GalaxyDefenseII
         }
 
         /// <summary>
-        /// Stops path and animation for the given seconds, then resumes both.
+        /// Stops path and animation for the given seconds, then resumes both unless the game is
+        /// paused or over; Update resumes them when play goes on.
         /// </summary>
         private IEnumerator Freeze(float time)
         {
@@ -480,8 +485,11 @@ namespace GalaxyDefenseII
             yield return new WaitForSeconds(time);
 
             m_IsFreeze = false;
-            iTween.Resume(gameObject);
-            GetComponent<Animator>().enabled = true;
+            if (isRunning)
+            {
+                iTween.Resume(gameObject);
+                GetComponent<Animator>().enabled = true;
+            }
         }
 
         public int GetCurrentHp()

@@ -246,15 +246,32 @@ namespace GalaxyDefenseII.Tests
             AssertAt(rest, Camera.main.transform.position);
         }
 
-        [Fact]
-        public void FreezeBulletStopsAMonsterForItsTime()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void FreezeBulletStopsAMonsterForItsTime(bool paused)
         {
             Play(1);
             MonsterController monster = Monster(1);
             Hit(monster, "bullet31");
             Vector3 frozen = monster.transform.position;
-            Engine.Run(1.4f);
-            AssertAt(frozen, monster.transform.position);
+            if (paused)
+            {
+                // Resumed while frozen, then paused again as the freeze runs out.
+                Escape();
+                Click("resume");
+                Engine.Run(0.5f);
+                AssertAt(frozen, monster.transform.position);
+                Escape();
+                Engine.Run(1.5f);
+                AssertAt(frozen, monster.transform.position);
+                Click("resume");
+            }
+            else
+            {
+                Engine.Run(1.4f);
+                AssertAt(frozen, monster.transform.position);
+            }
             Engine.Run(0.2f);
             Assert.True(monster.transform.position.y < frozen.y - 0.01f);
         }
