@@ -117,7 +117,7 @@ namespace GalaxyDefenseII
             {
                 // A zero direction makes this a point test under the cursor, restricted to the
                 // cannon layer.
-                RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero, 1 << LayerMask.NameToLayer("cannon"));
+                RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero, 10f, 1 << LayerMask.NameToLayer("cannon"));
 
                 //click on a cannon
                 if (hit.collider != null && hit.collider.gameObject == gameObject && !GameObject.FindGameObjectWithTag("upgrade").GetComponent<Upgrade>().isShow && !StaticVariables.Instance.IsBuying)
