@@ -426,6 +426,7 @@ namespace GalaxyDefenseII
         protected void NotReady()
         {
             isReady = false;
+            CancelInvoke("Ready");
             if (1 == typeOfCannon)
             {
                 //Laze sound

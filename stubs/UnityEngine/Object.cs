@@ -205,6 +205,11 @@ namespace UnityEngine
             timers.Add(new Timer { due = Engine.now + time, method = methodName });
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            timers.RemoveAll(timer => timer.method == methodName);
+        }
+
         public void StartCoroutine(IEnumerator routine)
         {
             Step(new Timer { routine = routine });
