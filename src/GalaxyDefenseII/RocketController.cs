@@ -7,6 +7,7 @@ namespace GalaxyDefenseII
     {
         private GameObject target = null;
         private bool isDestroy = false;
+        private bool isBang = false;
         // Use this for initialization
         void Start()
         {
@@ -102,10 +103,11 @@ namespace GalaxyDefenseII
 
         void OnTriggerEnter2D(Collider2D coll)
         {
-            if (coll.gameObject.tag == "monster")
+            if (coll.gameObject.tag == "monster" && !isBang)
             {
-                // Every monster trigger starts another explosion, so passing through several can
-                // spawn several effects.
+                // Only the first monster trigger starts the explosion, so passing through several
+                // spawns one effect.
+                isBang = true;
                 StartCoroutine(RocketBang());
             }
         }
