@@ -19,12 +19,17 @@ public class ButtonPrevMission : MonoBehaviour
 	
 	void OnClick()
 	{
-		// Each click shifts the list 5 left and advances the mission index, stopping once x
-		// reaches -100.
-		if(mission.transform.position.x > -100f)
+		// Each click shifts the list 5 right and steps back one mission; from mission 1 at x 0 the
+		// list wraps to the last mission at x -100.
+		if(mission.transform.position.x < 0f)
 		{
-			mission.transform.position -= new Vector3(5f,0,0);
-			StaticVariables.Instance.CurrentMission++;
+			mission.transform.position += new Vector3(5f,0,0);
+			StaticVariables.Instance.CurrentMission--;
+		}
+		else
+		{
+			mission.transform.position -= new Vector3(100f,0,0);
+			StaticVariables.Instance.CurrentMission = StaticVariables.Instance.NumberOfMission;
 		}
 	}
 }

@@ -298,16 +298,16 @@ namespace GalaxyDefenseII.Tests
         }
 
         [Fact]
-        public void PrevShiftsListUntilTheLastMission()
+        public void PrevStepsBackAndWrapsToTheLastMission()
         {
             State.CurrentMission = 4;
             Load("mission");
-            for (int i = 0; i < 22; i++)
-            {
-                Click("prev");
-            }
+            Click("prev");
             Assert.Equal(-100, Find<Transform>("mission").position.x, 1e-3);
             Assert.Equal(21, (int)State.CurrentMission);
+            Click("prev");
+            Assert.Equal(-95, Find<Transform>("mission").position.x, 1e-3);
+            Assert.Equal(20, (int)State.CurrentMission);
         }
 
         [Fact]
