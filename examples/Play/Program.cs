@@ -20,7 +20,7 @@ public static class Program
 
         Click("play");
         Play(1);
-        for (int i = 0; i < 21 && (int)StaticVariables.Instance.CurrentMission != mission; i++)
+        for (int i = 0; i < (int)StaticVariables.Instance.NumberOfMission && (int)StaticVariables.Instance.CurrentMission != mission; i++)
         {
             Click("prev");
         }
